@@ -78,7 +78,7 @@ namespace Melrarex.Infrastructure.Repositories
             return await _db.Transactions
                 .AsNoTracking()
                 .Where(t =>
-                    t.Type == TransactionType.Despesa
+                    t.Type == TransactionType.Expense
                     && t.PaymentDate != null
                     && t.PaymentDate.Value.Month == month
                     && t.PaymentDate.Value.Year  == year

@@ -1,0 +1,9 @@
+namespace Melrarex.Domain.Enums;
+
+public enum AccountType
+{
+    Checking,
+    Savings,
+    Physical,
+    Others
+}

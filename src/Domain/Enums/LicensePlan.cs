@@ -1,0 +1,8 @@
+namespace Melrarex.Domain.Enums;
+
+public enum LicensePlan
+{
+    Basic,
+    Pro,
+    Premium
+}

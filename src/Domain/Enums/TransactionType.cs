@@ -1,0 +1,7 @@
+namespace Melrarex.Domain.Enums;
+
+public enum TransactionType
+{
+    Income,
+    Expense
+}
