@@ -1,4 +1,5 @@
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
 using Melrarex.Domain.Entities;
 
 namespace Melrarex.Infrastructure.Data;
@@ -23,8 +24,14 @@ public class TenantDbContext : DbContext
     public DbSet<BankAccount> BankAccounts { get; set; }
     public DbSet<Transaction> Transactions { get; set; }
     public DbSet<ClientEvent> Events { get; set; }
+
+    protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
+        => optionsBuilder.ReplaceService<IModelCacheKeyFactory, TenantModelCacheKeyFactory>();
+
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
+        modelBuilder.HasDefaultSchema(SchemaName);
+
         // Picks up every IEntityTypeConfiguration in this assembly, so a new mapping class takes
         // effect without being registered here.
         modelBuilder.ApplyConfigurationsFromAssembly(typeof(TenantDbContext).Assembly);
