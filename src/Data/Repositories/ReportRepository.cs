@@ -3,6 +3,7 @@ using Microsoft.EntityFrameworkCore;
 using Melrarex.Application.DTOs.Reports;
 using Melrarex.Application.Interfaces.Repositories;
 using Melrarex.Domain.Entities;
+using Melrarex.Domain.Enums;
 
 namespace Melrarex.Infrastructure.Data.Repositories;
 
@@ -17,35 +18,35 @@ public class ReportRepository : IReportRepository
     /// </summary>
     public async Task<IEnumerable<ReportGroupResult>> GetIncomesByCategoryAsync(DateTime startDate, DateTime endDate)
         => await _db.Transactions
-            .Where(t => t.Type == Domain.Enums.TransactionType.Income && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
+            .Where(t => t.Type == TransactionType.Income && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
             .GroupBy(t => t.Category.Name)
             .Select(g => new ReportGroupResult { Label = g.Key, TotalAmount = g.Sum(t => t.Amount) })
             .ToListAsync();
 
     public async Task<IEnumerable<ReportGroupResult>> GetIncomesByPaymentMethodAsync(DateTime startDate, DateTime endDate)
         => await _db.Transactions
-            .Where(t => t.Type == Domain.Enums.TransactionType.Income && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
+            .Where(t => t.Type == TransactionType.Income && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
             .GroupBy(t => t.PaymentMethod)
             .Select(g => new ReportGroupResult { Label = g.Key.ToString(), TotalAmount = g.Sum(t => t.Amount) })
             .ToListAsync();
 
     public async Task<IEnumerable<ReportGroupResult>> GetExpensesByCategoryAsync(DateTime startDate, DateTime endDate)
         => await _db.Transactions
-            .Where(t => t.Type == Domain.Enums.TransactionType.Expense && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
+            .Where(t => t.Type == TransactionType.Expense && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
             .GroupBy(t => t.Category.Name)
             .Select(g => new ReportGroupResult { Label = g.Key, TotalAmount = g.Sum(t => t.Amount) })
             .ToListAsync();
 
     public async Task<IEnumerable<ReportGroupResult>> GetExpensesByPaymentMethodAsync(DateTime startDate, DateTime endDate)
         => await _db.Transactions
-            .Where(t => t.Type == Domain.Enums.TransactionType.Expense && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
+            .Where(t => t.Type == TransactionType.Expense && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
             .GroupBy(t => t.PaymentMethod)
             .Select(g => new ReportGroupResult { Label = g.Key.ToString(), TotalAmount = g.Sum(t => t.Amount) })
             .ToListAsync();
 
     public async Task<IEnumerable<ReportGroupResult>> GetExpensesByAccountAsync(DateTime startDate, DateTime endDate)
         => await _db.Transactions
-            .Where(t => t.Type == Domain.Enums.TransactionType.Expense && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
+            .Where(t => t.Type == TransactionType.Expense && t.PaymentDate >= startDate && t.PaymentDate <= endDate && !t.IsDeleted)
             .GroupBy(t => t.Account.Name)
             .Select(g => new ReportGroupResult { Label = g.Key, TotalAmount = g.Sum(t => t.Amount) })
             .ToListAsync();
@@ -66,15 +67,15 @@ public class ReportRepository : IReportRepository
     /// Returns one row per month that has transactions, in month order. Months with no transactions
     /// are absent rather than zero.
     /// </summary>
-    public async Task<IEnumerable<Melrarex.Infrastructure.Data.Repositories.CashFlowRawResult>> GetAnnualCashFlowAsync(int year)
+    public async Task<IEnumerable<CashFlowRawResult>> GetAnnualCashFlowAsync(int year)
         => await _db.Transactions
             .Where(t => t.PaymentDate != null && t.PaymentDate.Value.Year == year && !t.IsDeleted)
             .GroupBy(t => t.PaymentDate!.Value.Month)
-            .Select(g => new Melrarex.Infrastructure.Data.Repositories.CashFlowRawResult
+            .Select(g => new CashFlowRawResult
             {
                 Month = g.Key,
-                TotalIncome = g.Where(t => t.Type == Domain.Enums.TransactionType.Income).Sum(t => t.Amount),
-                TotalExpense = g.Where(t => t.Type == Domain.Enums.TransactionType.Expense).Sum(t => t.Amount),
+                TotalIncome = g.Where(t => t.Type == TransactionType.Income).Sum(t => t.Amount),
+                TotalExpense = g.Where(t => t.Type == TransactionType.Expense).Sum(t => t.Amount),
             })
             .OrderBy(r => r.Month)
             .ToListAsync();
@@ -83,11 +84,11 @@ public class ReportRepository : IReportRepository
     /// Groups by category, transaction type and month. Transactions without a category fall under
     /// "Sem Categoria", and the type is returned as its integer value.
     /// </summary>
-    public async Task<IEnumerable<Melrarex.Infrastructure.Data.Repositories.CategoryMonthlyQueryResult>> GetAnnualCashFlowByCategoryAsync(int year)
+    public async Task<IEnumerable<CategoryMonthlyQueryResult>> GetAnnualCashFlowByCategoryAsync(int year)
         => await _db.Transactions
             .Where(t => t.PaymentDate != null && t.PaymentDate.Value.Year == year && !t.IsDeleted)
             .GroupBy(t => new { CategoryName = t.Category != null ? t.Category.Name : "Sem Categoria", t.Type, Month = t.PaymentDate!.Value.Month })
-            .Select(g => new Melrarex.Infrastructure.Data.Repositories.CategoryMonthlyQueryResult
+            .Select(g => new CategoryMonthlyQueryResult
             {
                 CategoryName = g.Key.CategoryName,
                 TransactionType = (int)g.Key.Type,
