@@ -18,7 +18,7 @@ namespace Melrarex.Infrastructure.Data.Mappings
             builder.HasKey(e => e.Id);
 
             // The column holds at most three characters, so every code in ConvertTypeToDb must
-            // stay exactly three letters or longer.
+            // stay three letters or fewer.
             builder.Property(e => e.Type)
                 .HasConversion(v => ConvertTypeToDb(v), v => ConvertTypeFromDb(v))
                 .HasMaxLength(3)
